@@ -224,7 +224,7 @@ namespace ZENLEREX.Client.PM
 				case "SysHelpButton":
 					// Help is raised by sending F1 to the form rather than opened directly, so it
 					// goes through the form's normal F1 handling.
-					SendKeys.Send("{F1}");
+					this.OnKeyDown(new KeyEventArgs(Keys.F1));
 					break; 
 					#endregion 
 
