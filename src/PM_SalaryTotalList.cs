@@ -174,9 +174,11 @@ namespace ZENLEREX.Client.PM
 					// that method builds the TotalKey1 column headers from it; on Refresh the
 					// label from the last dialog is reused.
 					this.sTotalKey1Name= ZENLEREX.Win.Common.GetQueryConditionValue.GetValue(gridQC.TitleCondition.Tables["QueryCondition"],"TotalKey1");		
+					gridQC.Dispose();
 				}
 				else
 				{
+					gridQC.Dispose();
 					return;
 				}
 			}
