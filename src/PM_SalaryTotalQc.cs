@@ -151,10 +151,10 @@ namespace ZENLEREX.Client.PM
 		private void PM_SalaryTotalQc_InputComboBoxSelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// 选择的报表方案分类改变，重新加载报表方案
-			InputComboBox ibividual=(InputComboBox)sender;
+			InputComboBox comboBox=(InputComboBox)sender;
 			// Only a change of the SortCode category reloads the schemes; changes in other combo
 			// boxes are ignored.
-			if(ibividual.Name.ToString().Trim()=="SortCode")
+			if(comboBox.Name.ToString().Trim()=="SortCode")
 				FindReportSchemeCode();
 		}
 		
