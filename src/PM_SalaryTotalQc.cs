@@ -102,11 +102,11 @@ namespace ZENLEREX.Client.PM
 		private void OkButton_Click(object sender, System.EventArgs e)
 		{
 			// 将选择的报表方案写入查询条件控件
-			InputComboBox ws=(InputComboBox)this.FindControl("ReportSchemeCode");
+			InputComboBox schemeBox=(InputComboBox)this.FindControl("ReportSchemeCode");
 			// The combo box value can be the text "null", so that and an empty string are both
 			// treated as no scheme chosen.
-			if(ws.Value.ToString()!="null" && ws.Value.ToString()!="")
-				this.FindControl("ReportSchemeCodeQC").Text=ws.Value.ToString().Trim();
+			if(schemeBox.Value.ToString()!="null" && schemeBox.Value.ToString()!="")
+				this.FindControl("ReportSchemeCodeQC").Text=schemeBox.Value.ToString().Trim();
 
 			if(!this.CreateGridQueryCondition()) return;
 			
@@ -136,15 +136,15 @@ namespace ZENLEREX.Client.PM
 
 		private void PM_SalaryTotalQc_Load(object sender, System.EventArgs e)
 		{
-			InputComboBox ws=(InputComboBox)this.FindControl("ReportSchemeCode");
+			InputComboBox schemeBox=(InputComboBox)this.FindControl("ReportSchemeCode");
 
 			// When no scheme is selected on open, the list is filled from the current category and
 			// the value held in ReportSchemeCodeQC is selected again if there is one.
-			if(ws.Value.ToString().Trim()=="")
+			if(schemeBox.Value.ToString().Trim()=="")
 			{
 				FindReportSchemeCode();
 				if(this.FindControl("ReportSchemeCodeQC").Text.Trim()!="null"&& this.FindControl("ReportSchemeCodeQC").Text.Trim()!="")
-				ws.Value=this.FindControl("ReportSchemeCodeQC").Text.Trim();
+				schemeBox.Value=this.FindControl("ReportSchemeCodeQC").Text.Trim();
 			}
 		}
 
@@ -161,10 +161,10 @@ namespace ZENLEREX.Client.PM
 		private void FindReportSchemeCode()
 		{
 			if(!this.bReportSchemeChange) return;
-			InputComboBox ws=(InputComboBox)this.FindControl("SortCode");
+			InputComboBox sortBox=(InputComboBox)this.FindControl("SortCode");
 			// With no category chosen there is nothing to query, and the scheme list is left as it
 			// is.
-			if(ws.Value.ToString().Trim()=="")  return;
+			if(sortBox.Value.ToString().Trim()=="")  return;
 
 			DataSet source = new AccessDataSet().CreatInDataSet("PM_ReportScheme_QuerySome" );
 			DataTable tableCondition = new DataTable("QueryCondition" );
@@ -173,7 +173,7 @@ namespace ZENLEREX.Client.PM
 
 			DataRow rowCondition = tableCondition.NewRow();
 			rowCondition [0] = "SortCode";	
-			rowCondition[1] = ws.Value.ToString().Trim();
+			rowCondition[1] = sortBox.Value.ToString().Trim();
 		
 			tableCondition.Rows.Add(rowCondition);
 
