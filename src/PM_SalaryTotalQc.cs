@@ -111,17 +111,17 @@ namespace ZENLEREX.Client.PM
 			if(!this.CreateGridQueryCondition()) return;
 			
 			// 检查并保留原来的限定查询条件
-			DataTable tav;
+			DataTable limitCondition;
 			// The conditions held before this confirmation are copied under a separate table name,
 			// so they are kept alongside the newly built conditions instead of clashing with them.
 			if( this.QueryCondition != null )
 			{
-				tav = this.QueryCondition.Tables["QueryCondition"].Copy();
-				tav.TableName = "LimitQueryCondition";
+				limitCondition = this.QueryCondition.Tables["QueryCondition"].Copy();
+				limitCondition.TableName = "LimitQueryCondition";
 			}
 			else
 			{
-				tav = new DataTable("LimitQueryCondition");
+				limitCondition = new DataTable("LimitQueryCondition");
 			}
 
 			//生成查询条件字符串
@@ -129,7 +129,7 @@ namespace ZENLEREX.Client.PM
 
 			// 保存录入查询条件
 			if( QueryCondition != null )
-				QueryCondition.Tables.Add(tav);
+				QueryCondition.Tables.Add(limitCondition);
 
 			this.Close();
 		}
