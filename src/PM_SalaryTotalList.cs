@@ -280,8 +280,11 @@ namespace ZENLEREX.Client.PM
 		{
 			// With ShowFormQuery set, the form queries straight away with its existing conditions
 			// and the dialog is never shown.
-			if(this.ShowFormQuery)  this.QueryButtonOperation(false);
-			if(this.ShowFormQuery)  return;
+			if(this.ShowFormQuery)
+			{
+				this.QueryButtonOperation(false);
+				return;
+			}
 			// 查询操作
 			this.QueryButtonOperation( true );
 		}
